@@ -1,0 +1,35 @@
+using UnityEngine;
+using UnityEngine.Events;
+
+public class ButtonEat : MonoBehaviour
+{
+    public GameObject tryMenu;
+    public AudioSource audioSource;
+
+    public void TryEat()
+    {
+        tryMenu.SetActive(true);
+        PlayAudio();
+    }
+    public void CancelEat()
+    {
+        tryMenu.SetActive(false);
+        PlayAudio();
+    }
+    public void FinalEat()
+    {
+        // Removing the spawner's parent object takes every spawned fruit with it and resets the
+        // count, so the bowl starts empty.
+        GameObject.FindWithTag("GameController").GetComponent<FruitSpawner>().ResetFruit();
+        tryMenu.SetActive(false);
+        PlayAudio();
+    }
+    void PlayAudio()
+    {
+        // The sound is optional; an unassigned source just skips playback.
+        if (audioSource)
+        {
+            audioSource.Play();
+        }
+    }
+}

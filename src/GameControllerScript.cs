@@ -1,0 +1,120 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class GameControllerScript : MonoBehaviour
+{
+    /// <summary>
+    /// These are scene references and settings set in the Inspector; this class holds no logic of
+    /// its own.
+    /// </summary>
+    [Header("Audios")]
+    public AudioClip bgmRoom;
+    public AudioClip bgmLevel1;
+
+    [Header("Canvas")]
+    public Canvas switchingCanvas;
+    public Canvas pauseCanvas;
+    public Canvas hurtCanvas;
+    public Canvas deathCanvas;
+    public Canvas fridgeCanvas;
+    public Canvas characterSelectInterface;
+    public Canvas ingameInterface;
+
+    [Header("Character Select Settings")]
+    public Vector3 characterSelectCameraPos;
+    public Vector3 characterSelectCameraRot;
+    public GameObject[] characterSelectHiddenObj;
+    public GameObject[] characterSelectShowingObj;
+    public GameObject[] characterList;
+
+    [Header("World Dropping")]
+    public GameObject manaOrb;
+    public GameObject goldCoin;
+
+    public GameObject chestNormal;
+    public GameObject[] itemListTalent;
+    public GameObject[] itemListPotion;
+    public GameObject[] itemListWhite;
+
+    [Header("Level Settings")]
+    public int levelID;
+    public float unitLength;
+    public int roomDistance;
+    public int routeWidth;
+    public int wallHeight;
+    public GameObject[] floorList;
+    public GameObject[] wallList;
+    public GameObject[] wallPlateList;
+    public GameObject[] decorateList;
+    /// <summary>
+    /// The enum order probably matches the order of the matching prefab arrays, so entries should
+    /// only be added at the end.
+    /// </summary>
+    public enum FloorType
+    {
+        Light,
+        Medium,
+        Dark
+    }
+    public enum DecorateType
+    {
+        Crete,
+        Crete2,
+        Crete3,
+        ShopTable,
+        Trap
+    }
+    public GameObject spawnLight;
+
+    [Header("Camera & Players")]
+    public GameObject main_Player;
+    public GameObject cameraStick;
+    public Camera main_Camera;
+    public GameObject main_Player_Room;
+    public float viewDistance;
+
+    [Header("UI")]
+    public GameObject itemBox;
+    public GameObject statsBox;
+    public GameObject skillBox;
+    public GameObject cursorPhysical;
+    public GameObject identityfingText;
+    public GameObject costText;
+    public GameObject costBlueText;
+    public GameObject costHpText;
+
+    public GameObject minimap;
+    public float miniUnitLength;
+    public int minimapSize;
+    public GameObject iconChest;
+    public GameObject arrowHp;
+    public GameObject arrowMana;
+    public GameObject arrowHpNMana;
+
+    [Header("Buff UI")]
+    public GameObject burningUI;
+    public GameObject stunnedUI;
+    public GameObject poisonedUI;
+
+    [Header("Effects")]
+    public GameObject shieldEffect;
+    public GameObject burningEffect;
+    public GameObject poisonedEffect;
+    public GameObject frozenEffect;
+    public GameObject knightEffect;
+    public GameObject damageText;
+
+    [Header("Buffs")]
+    public GameObject buffBurning;
+    public GameObject buffStunned;
+    public GameObject buffPoisoned;
+    public GameObject buffFrozen;
+
+    public GameObject hpBar;
+
+    /// <summary>
+    /// Hidden from the Inspector because it is runtime state, not configuration.
+    /// </summary>
+    [HideInInspector]
+    public bool isPaused;
+}
