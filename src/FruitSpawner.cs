@@ -29,9 +29,9 @@ public class FruitSpawner : MonoBehaviour
             currentSpawnEntity = Instantiate(transEntity, transform.position, transform.rotation);
         }
 
-        // The check comes before the increment, so maxFruitCount + 1 fruit are allowed; with a cap
-        // of 3, spawns 1 to 4 succeed.
-        if (fruitSum > maxFruitCount)
+        // The check comes before the increment, so at most maxFruitCount fruit are allowed; with a
+        // cap of 3, spawns 1 to 3 succeed.
+        if (fruitSum >= maxFruitCount)
             return;
 
         fruitSum++;
