@@ -20,14 +20,13 @@ namespace UnityEngine
 
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
         {
-            var clone = new GameObject(original.name) { tag = original.tag };
+            var clone = new GameObject(original.name);
             clone.transform.position = position;
             clone.transform.rotation = rotation;
             foreach (var c in original.components)
             {
                 var copy = (Component)c.MemberwiseClone();
                 copy.gameObject = clone;
-                if (copy is MonoBehaviour m) m.started = false;
                 clone.components.Add(copy);
             }
             return clone;
