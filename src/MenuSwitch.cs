@@ -16,10 +16,10 @@ public class MenuSwitch : MonoBehaviour
     }
 
     /// <summary>
-    /// GetKeyDown is checked in FixedUpdate, so a key press that falls on a frame with no physics
-    /// step can be missed.
+    /// GetKeyDown is checked every frame, so a key press that falls on a frame with no physics
+    /// step is not missed.
     /// </summary>
-    private void FixedUpdate()
+    private void Update()
     {
         ChangeTarget(false);
     }

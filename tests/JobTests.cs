@@ -91,8 +91,15 @@ public class JobTests
         for (int i = 0; i < 3; i++) HoldKey(KeyCode.LeftArrow, 1);
         Frames(50);
         Assert.Equal(0, s.menu.transform.position.x);
-        HoldKey(KeyCode.RightArrow, 25);
+        // The key is read in Update, after the frame's physics step, so the page moves from the
+        // next frame on; a key pressed on a frame with no physics step counts too.
+        HoldKey(KeyCode.RightArrow, 26);
         Assert.Equal(-8, s.menu.transform.position.x);
+        Input.SetKey(KeyCode.RightArrow, true);
+        Player.Frame(physicsStep: false);
+        Input.SetKey(KeyCode.RightArrow, false);
+        Frames(26);
+        Assert.Equal(-16, s.menu.transform.position.x);
     }
 
     [Fact]

@@ -131,7 +131,8 @@ namespace UnityEngine
             Application.hasQuit = false;
         }
 
-        public static void Frame()
+        // A frame with no physics step, as on a fast player, skips FixedUpdate and the coroutines.
+        public static void Frame(bool physicsStep = true)
         {
             var live = scene.Where(g => g.activeSelf).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
             foreach (var m in live.Where(m => !m.started))
@@ -139,9 +140,12 @@ namespace UnityEngine
                 m.started = true;
                 m.Call("Start");
             }
-            live.ForEach(m => { if (m) m.Call("FixedUpdate"); });
-            foreach (var w in waiting.ToList())
-                if (!w.owner || !w.routine.MoveNext()) waiting.Remove(w);
+            if (physicsStep)
+            {
+                live.ForEach(m => { if (m) m.Call("FixedUpdate"); });
+                foreach (var w in waiting.ToList())
+                    if (!w.owner || !w.routine.MoveNext()) waiting.Remove(w);
+            }
             live.ForEach(m => { if (m) m.Call("Update"); });
             Input.down.Clear();
         }
@@ -236,7 +240,7 @@ namespace UnityEngine
 
     public static class Time
     {
-        // One fixed step a frame.
+        // One fixed step a frame that has one.
         public static float fixedDeltaTime => 0.02f;
         public static float deltaTime => fixedDeltaTime;
     }
