@@ -40,10 +40,9 @@ public class MenuSwitch : MonoBehaviour
 
     IEnumerator ChangeTargetCoro()
     {
-        float targetDuration = changeMenuDuration;
         // Speed is set so that moving one page of 8 units takes changeMenuDuration; with 0.5 s
         // that is 16 units per second.
-        float changeSpeed = 8 / targetDuration;
+        float changeSpeed = 8 / changeMenuDuration;
         while (true)
         {
             // Once the object is within one step of the target it snaps there, so it never
