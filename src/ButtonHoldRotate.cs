@@ -26,7 +26,7 @@ public class ButtonHoldRotate : MonoBehaviour
             FruitSpawner f = GameObject.FindWithTag("GameController").GetComponent<FruitSpawner>();
             if (f)
             {
-                // Passing positive as true makes the button act like an arrow key, with isUp
+                // Passing isPressed as true makes the button act like an arrow key, with isUp
                 // choosing the direction.
                 f.RotateCamera(true, isUp);
             }

@@ -50,7 +50,7 @@ public class FruitSpawner : MonoBehaviour
 
     private void Update()
     {
-        // Called with positive as false, so only the arrow keys rotate the camera here.
+        // Called with isPressed as false, so only the arrow keys rotate the camera here.
         RotateCamera(false);
     }
     public void ResetFruit()
@@ -62,14 +62,14 @@ public class FruitSpawner : MonoBehaviour
         fruitSum = 0;
     }
 
-    public void RotateCamera(bool positive, bool isUp = false)
+    public void RotateCamera(bool isPressed, bool isUp = false)
     {
         // Up takes priority; if both keys are held, only the upward turn happens.
-        if (Input.GetKey(KeyCode.UpArrow) || (positive && isUp))
+        if (Input.GetKey(KeyCode.UpArrow) || (isPressed && isUp))
         {
             cameraStick.transform.Rotate(Vector3.right * cameraRotSpeed * Time.deltaTime);
         }
-        else if (Input.GetKey(KeyCode.DownArrow) || (positive && !isUp))
+        else if (Input.GetKey(KeyCode.DownArrow) || (isPressed && !isUp))
         {
             cameraStick.transform.Rotate(Vector3.left * cameraRotSpeed * Time.deltaTime);
         }

@@ -24,15 +24,15 @@ public class MenuSwitch : MonoBehaviour
         ChangeTarget(false);
     }
 
-    public void ChangeTarget(bool positive, bool isLeft = false)
+    public void ChangeTarget(bool isPressed, bool isLeft = false)
     {
-        if (Input.GetKeyDown(KeyCode.LeftArrow) || (positive && isLeft))
+        if (Input.GetKeyDown(KeyCode.LeftArrow) || (isPressed && isLeft))
         {
             // Pages are 8 units apart and targetX stays in the range -16 to 0, which gives three
             // pages.
             targetX = Mathf.Min(targetX + 8, 0);
         }
-        if (Input.GetKeyDown(KeyCode.RightArrow) || (positive && !isLeft))
+        if (Input.GetKeyDown(KeyCode.RightArrow) || (isPressed && !isLeft))
         {
             targetX = Mathf.Max(targetX - 8, -16);
         }
