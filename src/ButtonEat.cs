@@ -18,8 +18,8 @@ public class ButtonEat : MonoBehaviour
     }
     public void FinalEat()
     {
-        // Removing the spawner's parent object takes every spawned fruit with it and resets the
-        // count, so the bowl starts empty.
+        // Removing the object that every spawned fruit is parented under takes them all with it
+        // and resets the count, so the bowl starts empty.
         GameObject.FindWithTag("GameController").GetComponent<FruitSpawner>().ResetFruit();
         tryMenu.SetActive(false);
         PlayAudio();
